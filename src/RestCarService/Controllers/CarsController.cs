@@ -86,11 +86,11 @@ namespace RestCarService.Controllers
 
                 return new RestResult(
                         Details(car), 201, "Created",
-                        Url.Action("Details", new {id = car.Id})
+                        Url.Action("Single", new {id = car.Id})
                     );
             }
             else
-                return View();
+                return View("Create");
 		}
         
         [HttpGet]
@@ -123,7 +123,7 @@ namespace RestCarService.Controllers
 
                 return new RestResult(
                             Details(car), 201, "Created",
-                            Url.Action("Details", new {id = car.Id})
+                            Url.Action("Single", new {id = car.Id})
                         );
             }
             else
@@ -166,7 +166,6 @@ namespace RestCarService.Controllers
             return View("DeleteConfirmed", car);
         }
 
-        [ActionName("Single")]
         [HttpPost]
         public ActionResult DeleteConfirmationPost(int id)
         {
