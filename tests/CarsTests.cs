@@ -45,7 +45,7 @@ namespace RestCarService.Tests
         public void ShowsCar()
         {
             Assert.Contains("\"Make\":\"" + make, Send("GET", Create(), null, "application/json"));
-            Assert.StartsWith("404", Send("GET", "/Cars/Single/0"));
+            Assert.StartsWith("404", Send("GET", "/Cars/Single/0", null, "application/json"));
         }
 
         [Fact]
