@@ -37,8 +37,9 @@ namespace RestCarService.Tests
         public void ListFiltersCars()
         {
             Create();
-            Assert.Contains(make, Send("GET", "/?minYear=2010&maxMileage=50000km&make=" + make));
-            Assert.DoesNotContain(make, Send("GET", "/?minYear=2011") + Send("GET", "/?maxMileage=40000mi"));
+            Assert.Contains(make, Send("GET", "/?minYear=2010&maxMileage=32000mi&make=" + make));
+            Assert.DoesNotContain(make, Send("GET", "/?minYear=2011") + Send("GET", "/?maxMileage=49999km"));
+            Assert.StartsWith("200", Send("GET", "/?maxMileage=xkm"));
         }
 
         [Fact]

@@ -38,12 +38,13 @@ namespace RestCarService.Controllers
             if (maxMileage.EndsWith("km"))
             {
                 maxMileage = maxMileage.TrimEnd("km".ToCharArray());
-                mileage = Convert.ToInt32(maxMileage);
+                int.TryParse(maxMileage, out mileage);
             }
             if (maxMileage.EndsWith("mi"))
             {
                 maxMileage = maxMileage.TrimEnd("mi".ToCharArray());
-                mileage = Convert.ToInt32(maxMileage);
+                int.TryParse(maxMileage, out mileage);
+                mileage = (int)(mileage * 1.609344);
             }
             if (mileage > 0)
                 cars = cars.Where(c => c.Mileage <= mileage);
