@@ -11,24 +11,29 @@ namespace RestCarService.Models
 
         public IQueryable<Car> Cars
         {
-            get { return cars.AsQueryable(); }
+            get { lock (cars) return cars.ToList().AsQueryable(); }
         }
 
         public void InsertCar(Car car)
         {
-            car.Id = ++lastId;
-            cars.Add(car);
+            lock (cars)
+            {
+                car.Id = ++lastId;
+                cars.Add(car);
+            }
         }
 
         // Throws for an unknown car
         public void UpdateCar(Car car)
         {
-            cars[cars.FindIndex(c => c.Id == car.Id)] = car;
+            lock (cars)
+                cars[cars.FindIndex(c => c.Id == car.Id)] = car;
         }
 
         public void DeleteCar(int id)
         {
-            cars.RemoveAll(c => c.Id == id);
+            lock (cars)
+                cars.RemoveAll(c => c.Id == id);
         }
     }
 }
