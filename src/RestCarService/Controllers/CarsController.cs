@@ -48,8 +48,7 @@ namespace RestCarService.Controllers
             }
             if (mileage > 0)
                 cars = cars.Where(c => c.Mileage <= mileage);
-            var results = cars.ToList();
-            return View(results);
+            return View(cars.ToList());
         }
 
         [ActionName("Single")]
